@@ -39,7 +39,7 @@ public static class Program {
 		Console.WriteLine($"level 2 clicked: current level {scene.gameData.CurrentLevel}, settings panel shown {scene.settings.settingPanel.activeSelf}, fading {scene.fade.gameObject.activeSelf}");
 		frames = RunUntil(() => !scene.fade.gameObject.activeSelf);
 		var level = scene.levels.levelList.Find(l => l.activeSelf);
-		Console.WriteLine($"after {frames} frames: state {scene.main.mainState}, {level.name} loaded, goal {scene.gameData.levelGoalPosition}, camera at {scene.camera.transform.position}");
+		Console.WriteLine($"after {frames} frames: state {scene.main.mainState}, {level.name} loaded, goal {scene.gameData.levelGoalPosition}, camera reset to {scene.camera.transform.position}");
 		scene.levelLabel.AddTextToScore("Level ", scene.gameData.CurrentLevel);
 		Console.WriteLine($"label: {scene.levelLabel.GetComponent<tk2dTextMesh>().text}");
 

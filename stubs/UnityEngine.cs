@@ -168,11 +168,12 @@ namespace UnityEngine
 		internal bool awoken, live, started;
 		List<Coroutine> routines = new List<Coroutine>();
 
+		MethodInfo Method(string name) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
 		internal void Send(string message)
 		{
-			var method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			try {
-				method?.Invoke(this, null);
+				Method(message)?.Invoke(this, null);
 			} catch (TargetInvocationException e) {
 				ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
@@ -205,11 +206,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)method.Invoke(this, null), methodName);
-		}
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Method(methodName).Invoke(this, null), methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
 
