@@ -151,6 +151,8 @@ public class SoundManager : MonoBehaviour {
 	public void PlaySingle(SoundAssets currentClip){
 
 		// PlayOneShot lets overlapping effects mix instead of cutting each other off.
+		// Pitch is put back here, as RandomizeSfx leaves its pitch on the source while its sound plays.
+		efxSource.pitch = 1f;
 		efxSource.clip = GetAudioClip(currentClip);
 		efxSource.PlayOneShot(efxSource.clip);
 	}
@@ -166,8 +168,6 @@ public class SoundManager : MonoBehaviour {
 
 		efxSource.clip = GetAudioClip(clips[randomIndex]);
 		efxSource.PlayOneShot(efxSource.clip);
-		// Pitch is put back at once so later PlaySingle calls play at normal pitch.
-		efxSource.pitch = 1f;
 	}
 
 // Pause or continue all music & sounds

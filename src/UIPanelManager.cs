@@ -16,9 +16,11 @@ public class UIPanelManager : MonoBehaviour {
 
     private void OnEnable() {
         // Start runs after the first OnEnable, so the dictionary is still null then; only later
-        // re-enables reset here.
-        if (_panelDictionary != null)
+        // re-enables reset here, and give back the input that a slide stopped by OnDisable blocked.
+        if (_panelDictionary != null) {
             InitValues();
+            EventSystemSetActive(true);
+        }
     }
 
     private void OnDisable() {

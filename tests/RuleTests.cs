@@ -114,7 +114,7 @@ public class RuleTests : SceneTest {
 		}).Split('\n', StringSplitOptions.RemoveEmptyEntries);
 		Assert.All(lines, line => Assert.Matches(@"pitch (0\.9[5-9]|1\.0[0-5])", line));
 		Assert.Contains(lines, line => !line.Contains("pitch 1.00"));
-		Assert.Equal(1f, scene.sound.efxSource.pitch);
+		Assert.Contains("pitch 1.00", Capture(() => scene.sound.PlaySingle(SoundManager.SoundAssets.COIN_00)));
 	}
 
 	[Fact]
