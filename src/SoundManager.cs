@@ -150,9 +150,9 @@ public class SoundManager : MonoBehaviour {
 // Play any given sound efect, one at the time
 	public void PlaySingle(SoundAssets currentClip){
 
-		// PlayOneShot lets overlapping effects mix instead of cutting each other off.
 		// Pitch is put back here, as RandomizeSfx leaves its pitch on the source while its sound plays.
 		efxSource.pitch = 1f;
+		// PlayOneShot lets overlapping effects mix instead of cutting each other off.
 		efxSource.clip = GetAudioClip(currentClip);
 		efxSource.PlayOneShot(efxSource.clip);
 	}
