@@ -8,7 +8,7 @@ public class TK2_CanvasResize : MonoBehaviour {
 	private RectTransform _currentRectTransform;
 
 	private void Start () {
-		_currentRectTransform = GetComponent<RectTransform>() as RectTransform;
+		_currentRectTransform = GetComponent<RectTransform>();
 
 		// Width follows the camera aspect at the current height, rounded up; for example, height
 		// 960 at aspect 0.5625 gives 540.

@@ -7,7 +7,7 @@ public class TK2_Score : MonoBehaviour {
 
 	void Awake () 
 	{
-		_scoreText = GetComponent<tk2dTextMesh> () as tk2dTextMesh;
+		_scoreText = GetComponent<tk2dTextMesh> ();
 	}	
 	public void UpdateScore(int score)
 	{

@@ -8,13 +8,13 @@ public class UIGetFullVersionManager : MonoBehaviour {
 	private Vector2 _panelInitPosition;
 	///Initials
 	private void Awake () {
-		_rectTransform =  (RectTransform) gameObject.GetComponent<RectTransform> ();
+		_rectTransform =  gameObject.GetComponent<RectTransform> ();
 		gameObject.SetActive (false);
 	}
 	//Opening panel
 	public void OpenPanel(){		
 		// Saves only x and y; ClosePanel restores z as 0.
-		_panelInitPosition = (Vector2) _rectTransform.position;		
+		_panelInitPosition = _rectTransform.position;		
 		// Shifts the panel up 320 units and sets z to -5.
 		_rectTransform.position = new Vector3(_rectTransform.position.x, _rectTransform.position.y + 320f, -5f);
 		gameObject.SetActive (true);
@@ -23,7 +23,7 @@ public class UIGetFullVersionManager : MonoBehaviour {
 	
 	///Closing panel
 	public void ClosePanel(){		
-		_rectTransform.position = (Vector3)_panelInitPosition;
+		_rectTransform.position = _panelInitPosition;
 		gameObject.SetActive (false);
 
 	}

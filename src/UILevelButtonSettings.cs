@@ -45,17 +45,17 @@ public class UILevelButtonSettings : MonoBehaviour {
 		// space.
 		_currentStage = " "+panelList[i].name.Substring(panelList[i].name.LastIndexOf("_")+1);
 
-		_panelHeader = panelList [i].transform.GetChild (0).GetComponent<tk2dTextMesh> () as tk2dTextMesh;
+		_panelHeader = panelList [i].transform.GetChild (0).GetComponent<tk2dTextMesh> ();
 		_panelHeader.text = _panelHeader.text + _currentStage;
 			
 		// Panel index i must match the order of levelAmountArray.
-		_levelAmount = (int)GameDataManager.Instance.levelAmountArray [i];
+		_levelAmount = GameDataManager.Instance.levelAmountArray [i];
 					
 		GridCalculation ();
 
 		/// Width and hegith 
-		_gridWidth = (float)(buttonPrefabOn.GetComponent<RectTransform> ().rect.width * 1.5f);
-		_gridHeight = (float)(buttonPrefabOn.GetComponent<RectTransform> ().rect.height * 1.5f);
+		_gridWidth = buttonPrefabOn.GetComponent<RectTransform> ().rect.width * 1.5f;
+		_gridHeight = buttonPrefabOn.GetComponent<RectTransform> ().rect.height * 1.5f;
 		Vector2 initCorrectionPosition = new Vector2 (Mathf.CeilToInt (_gridWidth * 0.5f), Mathf.CeilToInt (_gridHeight * 0.25f));
 		/// Calculating the correction of the grid position.
 		if (_columns % 2 == 1) {
@@ -102,7 +102,7 @@ public class UILevelButtonSettings : MonoBehaviour {
 					Button rb1On = buttonOn.GetComponent<Button> ();
 					GameDataManager.Instance.buttonList.Add (rb1On);
 
-					var currentScore = rb1On.transform.GetChild (0).GetComponent<TK2_Score> () as TK2_Score;
+					var currentScore = rb1On.transform.GetChild (0).GetComponent<TK2_Score> ();
 					currentScore.UpdateScore (_currentLevel);
 					
 					// Copied so each listener keeps its own level, not the last value of

@@ -66,8 +66,7 @@ public class UIPanelManager : MonoBehaviour {
     }
 
     private RectTransform GetRectTransform(GameObject go) {
-        RectTransform rt = go.GetComponent<RectTransform>();
-        return rt;
+        return go.GetComponent<RectTransform>();
     }
 
     public void OpenPanel(string nextPanel) {
