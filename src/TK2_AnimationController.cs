@@ -30,7 +30,7 @@ public class TK2_AnimationController : MonoBehaviour {
 	/// On finish, restores the scale and moves the object to the pool's reference position, then
 	/// deactivates it.
 	/// </summary>
-	private void AnimationCompletedDelegate(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2){
+	private void AnimationCompletedDelegate(tk2dSpriteAnimator spriteAnimator, tk2dSpriteAnimationClip clip){
 
 		this.gameObject.transform.localScale = scaleReference;
 		this.gameObject.transform.position = TK2_ObjectPooler.Instance.refPosition;

@@ -72,13 +72,13 @@ public class UILevelButtonSettings : MonoBehaviour {
 
 		// Numbering continues from buttons already registered, so levels run on across panels.
 		_currentLevel = GameDataManager.Instance.buttonList.Count + 1;
-		var counter = _levelAmount + _currentLevel;
+		var endLevel = _levelAmount + _currentLevel;
 
 		/// Looping over the amount of buttons, grid calculation
-		for (int i1 = 0; i1 < _rows; i1++) {
-			for (int j = 0; j < _columns; j++) {
+		for (int row = 0; row < _rows; row++) {
+			for (int column = 0; column < _columns; column++) {
 				/// Looping over the responsible for creating only the necessary buttons
-				if (_currentLevel < counter) {
+				if (_currentLevel < endLevel) {
 					
 					// Off and On buttons share a position, layered in creation order.
 					var buttonOff = Instantiate (buttonPrefabOff);
@@ -87,8 +87,8 @@ public class UILevelButtonSettings : MonoBehaviour {
 
 
 					rdOff.anchoredPosition = new Vector3 (
-						_gridInitPosition.x + _gridWidth * j,
-						_gridInitPosition.y - _gridHeight * i1, 0);
+						_gridInitPosition.x + _gridWidth * column,
+						_gridInitPosition.y - _gridHeight * row, 0);
 
 					var buttonOn = Instantiate (buttonPrefabOn);
 					buttonOn.transform.SetParent (panelList [i].transform, false);
@@ -96,26 +96,26 @@ public class UILevelButtonSettings : MonoBehaviour {
 		
 		
 					rdOn.anchoredPosition = new Vector3 (
-						_gridInitPosition.x + _gridWidth * j,
-						_gridInitPosition.y - _gridHeight * i1, 0);
+						_gridInitPosition.x + _gridWidth * column,
+						_gridInitPosition.y - _gridHeight * row, 0);
 					
-					Button rb1On = buttonOn.GetComponent<Button> ();
-					GameDataManager.Instance.buttonList.Add (rb1On);
+					Button levelButton = buttonOn.GetComponent<Button> ();
+					GameDataManager.Instance.buttonList.Add (levelButton);
 
-					var currentScore = rb1On.transform.GetChild (0).GetComponent<TK2_Score> ();
+					var currentScore = levelButton.transform.GetChild (0).GetComponent<TK2_Score> ();
 					currentScore.UpdateScore (_currentLevel);
 					
 					// Copied so each listener keeps its own level, not the last value of
 					// _currentLevel.
 					var currentLevelButton = _currentLevel;					
 					// Start ! passing the level to Game Data Manager
-					rb1On.onClick.AddListener (delegate {
+					levelButton.onClick.AddListener (delegate {
 						GameDataManager.Instance.CurrentLevel = currentLevelButton; 
 					});
 					// Change between BasicState
-					rb1On.onClick.AddListener (menuBasicState.ChangeState);					
+					levelButton.onClick.AddListener (menuBasicState.ChangeState);					
 					// Close the setting panel if the option is marked
-					rb1On.onClick.AddListener (SettingMenuManager.Instance.CheckAutoCloseOptions);
+					levelButton.onClick.AddListener (SettingMenuManager.Instance.CheckAutoCloseOptions);
 					
 					
 					_currentLevel++;
@@ -141,9 +141,9 @@ public class UILevelButtonSettings : MonoBehaviour {
 	/// </summary>
 	private void GridCalculation(){
 		
-		var tempResult = Mathf.CeilToInt(Mathf.Sqrt (_levelAmount));
-		_rows = tempResult;
-		_columns = tempResult;
+		var gridSize = Mathf.CeilToInt(Mathf.Sqrt (_levelAmount));
+		_rows = gridSize;
+		_columns = gridSize;
 		
 	}
 }
